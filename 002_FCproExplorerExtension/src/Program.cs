@@ -1,0 +1,62 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+namespace FCproExplorerExtension
+{
+    static class Program
+    {
+        public static Mutex mutex = null;
+        public static EventWaitHandle running = null;
+
+        [STAThread]
+        static void Main()
+        {
+            bool single = false;
+
+            try
+            {
+                mutex = new Mutex(true, "FCproExplorerExtension", out single);
+            }
+            catch
+            {
+            }
+            if (!single)
+            {
+                return;
+            }
+
+            try
+            {
+                running = new EventWaitHandle(false, EventResetMode.AutoReset, "FCproExplorerExtensionRunning");
+            }
+            catch
+            {
+                running = null;
+            }
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            Application.Run(new ConfigSettings());
+
+            try
+            {
+                if (running != null) running.Close();
+            }
+            catch
+            {
+            }
+            if (mutex != null)
+            {
+                try
+                {
+                    mutex.Close();
+                    mutex.Dispose();
+                }
+                catch
+                {
+                }
+            }
+        }
+    }
+}
