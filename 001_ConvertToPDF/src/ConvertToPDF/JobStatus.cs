@@ -6,6 +6,7 @@ namespace ConvertToPDF
     public enum JobStatus
     {
         loaded = 0,
+        ready = loaded,
         uploaded = 1,
         converted = 2,
         downloaded = 3,

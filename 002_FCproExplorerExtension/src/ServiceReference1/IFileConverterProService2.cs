@@ -1,4 +1,4 @@
-namespace ConvertToPDF.ServiceReference1 {
+namespace FCproExplorerExtension.ServiceReference1 {
     using System;
     using System.ServiceModel;
     

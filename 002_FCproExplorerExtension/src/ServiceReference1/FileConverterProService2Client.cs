@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace ConvertToPDF.ServiceReference1 {
+namespace FCproExplorerExtension.ServiceReference1 {
     [System.Diagnostics.DebuggerStepThrough()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public class FileConverterProService2Client : System.ServiceModel.ClientBase<IFileConverterProService2>, IFileConverterProService2 {
