@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using Microsoft.Office.Interop.Outlook;
 
 namespace Stubs.Outlook
@@ -48,7 +47,7 @@ namespace Stubs.Outlook
 
             string mailFolder = Path.Combine(outbox, DateTime.Now.ToString("yyyyMMdd-HHmmss") + "-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(mailFolder);
-            File.WriteAllText(Path.Combine(mailFolder, "subject.txt"), Subject ?? "", Encoding.UTF8);
+            File.WriteAllText(Path.Combine(mailFolder, "subject.txt"), Subject ?? "");
             foreach (AttachmentStandIn attachment in attachments)
             {
                 File.WriteAllBytes(Path.Combine(mailFolder, attachment.FileName), attachment.Data);

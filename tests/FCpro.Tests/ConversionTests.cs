@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ConvertToPDF;
+using FCproExplorerExtension;
+using Xunit;
+
+namespace FCpro.Tests
+{
+    [Collection("server")]
+    public class ConversionTests
+    {
+        private readonly ProcessingSettings settings;
+        private readonly string folder = TestFolder.Create();
+
+        public ConversionTests(ServerFixture server)
+        {
+            settings = new ProcessingSettings("ConversionTest");
+            settings.DestinationLogFolder = folder;
+            settings.DestinationLogFilename = "log";
+        }
+
+        /// <summary>
+        /// Runs the jobs as ConvertToPDF's start does: workers and the log writer until the list empties.
+        /// </summary>
+        private List<JobEventArgs> Run(JobsProcessing processing)
+        {
+            List<JobEventArgs> events = new List<JobEventArgs>();
+            processing.UpdateStatusEvent += (sender, e) => { lock (events) events.Add(e); };
+            Thread[] threads = { new Thread(processing.ProcessJobs), new Thread(processing.ProcessJobs), new Thread(processing.WriteLog) };
+            foreach (Thread thread in threads) thread.Start();
+            foreach (Thread thread in threads) Assert.True(thread.Join(120000));
+            return events;
+        }
+
+        private string MakeFile(string name, string text)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        [Fact]
+        public void Convert_WritesPdfNextToSource_RaisesStatusEvents_WritesLog()
+        {
+            string source = MakeFile("letter.txt", "Hello from a text file");
+            string result = Path.Combine(folder, "letter.pdf");
+            JobsProcessing processing = new JobsProcessing(new List<Job> { new Job(source, result, false, false, settings) }, settings);
+
+            List<JobEventArgs> events = Run(processing);
+
+            Assert.Equal(new[] { JobStatus.uploaded, JobStatus.converted, JobStatus.downloaded }, events.Select(e => e.Status).ToArray());
+            Assert.Equal(result, processing.Results.Values.Single());
+            Assert.StartsWith("%PDF", File.ReadAllText(result));
+            string[] log = File.ReadAllLines(Path.Combine(folder, "log.txt"));
+            Assert.Equal(4, log.Count(l => l.Contains("\"OK\"")));
+            Assert.Contains(log, l => l.EndsWith("Downloaded to " + result));
+        }
+
+        [Fact]
+        public void FailedUpload_EndsAsError_WithLogLine_OthersStillConvert()
+        {
+            string broken = Path.Combine(folder, "broken.xyz");
+            File.WriteAllBytes(broken, new byte[] { 0, 1, 2, 0, 255 });
+            string good = MakeFile("good.txt", "Fine");
+            JobsProcessing processing = new JobsProcessing(new List<Job>
+            {
+                new Job(broken, Path.Combine(folder, "broken.pdf"), false, false, settings),
+                new Job(good, Path.Combine(folder, "good.pdf"), false, false, settings),
+            }, settings);
+
+            List<JobEventArgs> events = Run(processing);
+
+            Assert.Contains(events, e => e.OriginalPath == broken && e.Status == JobStatus.error);
+            Assert.Contains(events, e => e.OriginalPath == good && e.Status == JobStatus.downloaded);
+            Assert.False(File.Exists(Path.Combine(folder, "broken.pdf")));
+            Assert.Contains(File.ReadAllLines(Path.Combine(folder, "log.txt")), l => l.Contains("\"ERROR\"") && l.Contains("broken.xyz") && l.EndsWith("| Upload error"));
+        }
+
+        [Fact]
+        public void SendPDFResultAsEmail_LeavesOneMailWithThePdfs()
+        {
+            string outbox = Path.Combine(folder, "outbox");
+            Environment.SetEnvironmentVariable("OUTLOOK_OUTBOX", outbox);
+            string first = Path.Combine(TestFolder.Create(), "first.pdf");
+            string second = Path.Combine(TestFolder.Create(), "second.pdf");
+            File.WriteAllText(first, "%PDF-1.4 first");
+            File.WriteAllText(second, "%PDF-1.4 second");
+
+            new JobsProcessing(new List<Job>(), settings).SendPDFResultAsEmail(new List<string> { first, second });
+
+            string mail = Directory.GetDirectories(outbox).Single();
+            Assert.Equal("first.pdf second.pdf ", File.ReadAllText(Path.Combine(mail, "subject.txt")));
+            Assert.Equal("%PDF-1.4 second", File.ReadAllText(Path.Combine(mail, "second.pdf")));
+            Assert.False(Directory.Exists(Path.GetDirectoryName(first)));
+        }
+    }
+}
