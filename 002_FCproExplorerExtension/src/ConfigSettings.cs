@@ -158,7 +158,8 @@ namespace FCproExplorerExtension
             }
             set
             {
-                toolStripComboBoxSettingsProfile.SelectedItem = value;
+                // Mono clears the selection for a name that is not listed; .NET keeps it.
+                if (toolStripComboBoxSettingsProfile.Items.Contains(value)) toolStripComboBoxSettingsProfile.SelectedItem = value;
             }
         }
 

@@ -35,6 +35,9 @@ namespace FCproExplorerExtension
             }
 
             Application.EnableVisualStyles();
+            // The WCF calls are made on this thread; with a UI synchronization context Mono's web
+            // requests post their completion back to the blocked thread and never return.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.SetCompatibleTextRenderingDefault(false);
 
             Application.Run(new ConfigSettings());
