@@ -489,6 +489,7 @@ namespace FCproExplorerExtension
             allowSavePosition = false;
             LoadPosWindows(true);
             WindowState = FormWindowState.Normal;
+            Show();
             LoadPosWindows(true);
             ShowInTaskbar = false;
             TopMost = true;
@@ -624,7 +625,7 @@ namespace FCproExplorerExtension
                     {
                         string sysfolder = Environment.GetEnvironmentVariable("WINDIR");
                         myProcess.StartInfo.FileName = sysfolder + @"\explorer.exe";
-                        myProcess.StartInfo.Arguments = processingSettings.ProcessedFolder;
+                        myProcess.StartInfo.Arguments = "\"" + processingSettings.ProcessedFolder + "\"";
                         myProcess.Start();
                     }
                     catch (Exception oe)
