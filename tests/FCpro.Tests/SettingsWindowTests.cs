@@ -53,7 +53,7 @@ namespace FCpro.Tests
 
         private static void Click(ConfigSettings window, string name)
         {
-            object item = typeof(ConfigSettings).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(window);
+            object item = Ui.Field<object>(window, name);
             if (item is ToolStripItem)
             {
                 ((ToolStripItem)item).PerformClick();
