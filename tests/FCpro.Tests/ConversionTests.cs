@@ -2,9 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.ServiceModel;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using ConvertToPDF;
 using FCproExplorerExtension;
+using FCproExplorerExtension.ServiceReference1;
 using Xunit;
 
 namespace FCpro.Tests
@@ -77,6 +82,66 @@ namespace FCpro.Tests
             Assert.Contains(events, e => e.OriginalPath == good && e.Status == JobStatus.downloaded);
             Assert.False(File.Exists(Path.Combine(folder, "broken.pdf")));
             Assert.Contains(File.ReadAllLines(Path.Combine(folder, "log.txt")), l => l.Contains("\"ERROR\"") && l.Contains("broken.xyz") && l.EndsWith("| Upload error"));
+        }
+
+        /// <summary>
+        /// Answers the status calls over plain HTTP as a server does for a job that has ended: the
+        /// job "ended" has status 6 and no errors (nil), any other job id gets a fault.
+        /// </summary>
+        private static void AnswerStatusCalls(HttpListener listener)
+        {
+            while (listener.IsListening)
+            {
+                try
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    string request = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    string op = Regex.Match(request, "<(\\w+) xmlns=\"http://tempuri.org/\"").Groups[1].Value;
+                    bool known = request.Contains(">ended<");
+                    string result = op == "GetStatus" ? "6"
+                        : op == "GetJob" ? "<a:Errors i:nil=\"true\"/><a:JobGuid>ended</a:JobGuid><a:PageCount>1</a:PageCount>"
+                        : op == "GetResultExt" ? "pdf" : Convert.ToBase64String(Encoding.ASCII.GetBytes("%PDF-1.4 ended"));
+                    string body = known ? "<" + op + "Response xmlns=\"http://tempuri.org/\"><" + op + "Result xmlns:a=\"http://schemas.datacontract.org/2004/07/FCproExplorerExtension.ServiceReference1\" xmlns:i=\"http://www.w3.org/2001/XMLSchema-instance\">" + result + "</" + op + "Result></" + op + "Response>"
+                        : "<s:Fault><faultcode>s:Client</faultcode><faultstring>Unknown job</faultstring></s:Fault>";
+                    byte[] answer = Encoding.UTF8.GetBytes("<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body>" + body + "</s:Body></s:Envelope>");
+                    context.Response.StatusCode = known ? 200 : 500;
+                    context.Response.ContentType = "text/xml; charset=utf-8";
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                }
+                catch { }
+            }
+        }
+
+        [Fact]
+        public void EndedJobWithoutErrors_IsDownloaded_FailedStatusRequest_EndsAsError()
+        {
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add("http://localhost:" + port + "/");
+            listener.Start();
+            new Thread(() => AnswerStatusCalls(listener)) { IsBackground = true }.Start();
+            settings.Client = new FileConverterProService2Client(new BasicHttpBinding(), new EndpointAddress("http://localhost:" + port + "/"));
+            List<Job> jobs = new List<Job>();
+            foreach (string id in new[] { "ended", "unknown" })
+            {
+                Job job = new Job(MakeFile(id + ".txt", id), Path.Combine(folder, id + ".pdf"), false, false, settings);
+                job.JobId = id;
+                job.Status = JobStatus.uploaded;
+                job.LastStatusCheck = DateTime.Now.AddSeconds(-5);
+                jobs.Add(job);
+            }
+
+            List<JobEventArgs> events = Run(new JobsProcessing(new List<Job>(jobs), settings));
+            listener.Stop();
+
+            Assert.Contains(events, e => e.OriginalPath == jobs[0].OriginalPath && e.Status == JobStatus.downloaded);
+            Assert.Equal("%PDF-1.4 ended", File.ReadAllText(Path.Combine(folder, "ended.pdf")));
+            Assert.Contains(events, e => e.OriginalPath == jobs[1].OriginalPath && e.Status == JobStatus.error);
+            Assert.Contains(File.ReadAllLines(Path.Combine(folder, "log.txt")), l => l.Contains("\"ERROR\"") && l.EndsWith("Unknown job"));
         }
 
         [Fact]

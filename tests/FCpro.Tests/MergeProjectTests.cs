@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -50,6 +51,39 @@ namespace FCpro.Tests
         public void CreatePmtxFromFiles_NothingToMerge_ReturnsNull()
         {
             Assert.Null(new PrepareZipForMerge(new Dictionary<string, string>()).CreatePmtxFromFiles("Merged.pdf"));
+        }
+
+        [Fact]
+        public void SaveXml_EmptyPath_ReturnsDocumentWithoutFileName()
+        {
+            XmlDocument xd = PDFMerge.PmtXml.SaveXml("", new PDFMerge.Bookmark("ROOT", "", new List<PDFMerge.Bookmark>()), "Merged.pdf", "Result");
+
+            Assert.Equal("Result", xd.DocumentElement.GetAttribute("Bookmark"));
+            Assert.False(xd.DocumentElement.HasAttribute("FileName"));
+        }
+
+        [Fact]
+        public void SavePmtX_ProjectWithComments_FillsNamesAndPacksFiles()
+        {
+            string folder = TestFolder.Create();
+            string pdf = Path.Combine(folder, "first.pdf");
+            File.WriteAllText(pdf, "%PDF-1.4 first");
+            XmlDocument xd = new XmlDocument();
+            xd.LoadXml("<PDF_File Bookmark=\"ROOT\"><!-- merged files --><PDF_File FileName=\"" + pdf + "\" Section=\"no\" Bookmark=\"%FILENAME%\"><!-- first --></PDF_File></PDF_File>");
+            Type pmtXType = typeof(PrepareZipForMerge).Assembly.GetType("PDFMerge.PmtX");
+            string pmtx = Path.Combine(folder, "Project.pmtx");
+
+            using (IDisposable px = (IDisposable)Activator.CreateInstance(pmtXType, true))
+                pmtXType.GetMethod("SavePmtX").Invoke(px, new object[] { pmtx, xd, false });
+
+            using (ZipFile zip = new ZipFile(pmtx))
+            {
+                Assert.Equal("%PDF-1.4 first", new StreamReader(zip.GetInputStream(zip.GetEntry("1.pdf"))).ReadToEnd());
+                XmlDocument saved = new XmlDocument();
+                saved.Load(zip.GetInputStream(zip.GetEntry("document.pmt")));
+                XmlElement file = (XmlElement)saved.DocumentElement.SelectSingleNode("PDF_File");
+                Assert.Equal("Project=1.pdf", file.GetAttribute("Bookmark") + "=" + file.GetAttribute("FileName"));
+            }
         }
     }
 }

@@ -80,15 +80,15 @@ namespace ConvertToPDF
         /// <summary>
         /// Worker loop; it can run on several threads at once, each claiming jobs through
         /// GetNextJob. It runs until the job list empties, checking about once a second. Any
-        /// exception ends this worker silently, but the thread entry is still removed afterwards.
+        /// exception ends this worker and fails the job it held, so the list can still empty; the
+        /// thread entry is removed afterwards.
         /// </summary>
         public void ProcessJobs()
         {
-            // The ++ and -- on processingCount are not done under a lock, so the count may be off
-            // when several threads start or stop at the same moment.
-            processingCount++;
+            Interlocked.Increment(ref processingCount);
             lock (threads)
                 threads[Thread.CurrentThread] = 0;
+            Job job = null;
             try
             {
                 Utils.SetThreadLanguage();
@@ -97,7 +97,7 @@ namespace ConvertToPDF
                 while (!processingFinished) // Main cycle to process jobs
                 {
                     Thread.Sleep(1000);
-                    Job job = GetNextJob();
+                    job = GetNextJob();
                     if (job != null)
                     {
                         switch (job.Status)
@@ -161,7 +161,7 @@ namespace ConvertToPDF
                                     // call.
                                     if (exc.Length > 0)
                                     {
-                                        errors++;
+                                        Interlocked.Increment(ref errors);
                                         OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
                                         lock (logMessages)
                                             logMessages.Add(job.ProcessError(exc));
@@ -201,7 +201,7 @@ namespace ConvertToPDF
                                         // treated as cancelled, any other such code is checked for
                                         // errors through GetJob. Codes 5 and below other than 4
                                         // leave the job in the uploaded state and it is polled
-                                        // again.
+                                        // again, unless the status request failed.
                                         if (status > 5) //converted or error.
                                         {
                                             // A cancelled job is dropped without raising a status
@@ -218,7 +218,7 @@ namespace ConvertToPDF
                                                 jobResult = processingSettings.Client.GetJob(job.JobId);
                                                 if (jobResult != null)
                                                 {
-                                                    exc = jobResult.Errors;
+                                                    exc = jobResult.Errors ?? "";
                                                 }
                                             }
                                             catch (Exception ex)
@@ -226,21 +226,24 @@ namespace ConvertToPDF
                                                 exc = ex.Message;
                                             }
 
-                                            // When GetJob returns no errors, the job stays in the
-                                            // uploaded state with no status change, so it is
-                                            // polled again on a later pass.
-                                            if (exc.Length > 0)
-                                            {
-                                                errors++;
-                                                OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
-                                                lock (logMessages)
-                                                    logMessages.Add(job.ProcessError(exc));
-                                                job.Status = JobStatus.error;
-                                                job.IsProcessing = false;
-                                                continue;
-                                            }
+                                            // When GetJob returns no errors, the job has ended
+                                            // converted and its result is downloaded next.
+                                            if (exc.Length == 0)
+                                                status = 4;
                                         }
-                                        else if (status == 4)
+                                        // A failed status request or an ended job with errors
+                                        // ends as an error.
+                                        if (exc.Length > 0)
+                                        {
+                                            Interlocked.Increment(ref errors);
+                                            OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
+                                            lock (logMessages)
+                                                logMessages.Add(job.ProcessError(exc));
+                                            job.Status = JobStatus.error;
+                                            job.IsProcessing = false;
+                                            continue;
+                                        }
+                                        if (status == 4)
                                         {
                                             message = "\"" + job.JobId + "(" + job.FilePath + "): " + Resources.converted;
                                             lock (logMessages)
@@ -274,13 +277,13 @@ namespace ConvertToPDF
                                             if (!Results.ContainsKey(job.JobId))
                                                 Results.Add(job.JobId, dResult.ResultPdf);
                                         }
-                                        processed++;
+                                        Interlocked.Increment(ref processed);
                                         OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.downloaded, JobsErrors = errors, JobsProcessed = processed });
                                         job.Status = JobStatus.downloaded;
                                     }
                                     else
                                     {
-                                        errors++;
+                                        Interlocked.Increment(ref errors);
                                         OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
                                         job.Status = JobStatus.error;
                                         job.IsProcessing = false;
@@ -295,22 +298,36 @@ namespace ConvertToPDF
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (job != null)
+                {
+                    Interlocked.Increment(ref errors);
+                    OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
+                    lock (logMessages)
+                        logMessages.Add(job.ProcessError(ex.Message));
+                    job.Status = JobStatus.error;
+                    job.IsProcessing = false;
+                }
+            }
             lock (threads)
                 threads.Remove(Thread.CurrentThread);
-            processingCount--;
+            Interlocked.Decrement(ref processingCount);
         }     
         #endregion
         #region log
         /// <summary>
         /// Writes the queued log messages to the log about once a second, sorted by MessageLog
-        /// ordering, until processing finishes. Messages added after the last pass are not written.
+        /// ordering, until processing finishes. The last pass runs after the finish was seen, so it
+        /// writes the final messages too.
         /// </summary>
         public void WriteLog()
         {
-            while (!processingFinished)
+            bool finished = false;
+            while (!finished)
             {
                 Thread.Sleep(1000);
+                finished = processingFinished;
                 lock (logMessages)
                 {
                     logMessages.Sort();
@@ -354,8 +371,9 @@ namespace ConvertToPDF
             return application;
         }
         /// <summary>
-        /// Attaches every existing PDF to a new mail and shows it modally. Each attachment file and
-        /// its whole containing folder are deleted afterwards, even when attaching it failed.
+        /// Attaches every existing PDF to a new mail and shows it modally. Each attached file and its
+        /// whole containing folder are deleted afterwards; a PDF that could not be attached is kept
+        /// and the error is shown.
         /// </summary>
         public void SendPDFResultAsEmail(List<string> pdfResults)
         {
@@ -371,6 +389,7 @@ namespace ConvertToPDF
                     foreach (string attachment in pdfResults)
                         if (File.Exists(attachment))
                         {
+                            bool attached = false;
                             try
                             {
                                 try
@@ -379,20 +398,22 @@ namespace ConvertToPDF
                                 // space.
                                 oMsg.Subject = oMsg.Subject + Path.GetFileName(attachment) + " ";
                                    oMsg.Attachments.Add(attachment);
+                                   attached = true;
                                 }
-                                catch
+                                catch (Exception ex)
                                 {
+                                    System.Windows.Forms.MessageBox.Show(ex.Message);
                                 }
                             }
                                 finally
                                 {
                                 try
                                 {
-                                    File.Delete(attachment);
+                                    if (attached) File.Delete(attachment);
                                 }
                                 catch{}
                                 string folder = Path.GetDirectoryName(attachment);
-                                if (Directory.Exists(folder))
+                                if (attached && Directory.Exists(folder))
                                 {
                                     try
                                     {
@@ -435,8 +456,8 @@ namespace ConvertToPDF
         private static Bookmark bookMarkTree = new Bookmark();
         /// <summary>
         /// Builds a PMTX merge description for the files in the dictionary (key = PDF path, value =
-        /// bookmark title) under ROOT, then a node named after the merged file. Returns null only
-        /// for an empty dictionary; otherwise it returns the PMTX path even if saving failed.
+        /// bookmark title) under ROOT, then a node named after the merged file. Returns null for an
+        /// empty dictionary or when saving failed; otherwise it returns the PMTX path.
         /// </summary>
         public string CreatePmtxFromFiles(string pdfMergedFile)
         {
@@ -475,7 +496,15 @@ namespace ConvertToPDF
                 { 
                     px.SavePmtX(pmtxFile, pmtXml, false);
                 }
-                catch{}
+                catch
+                {
+                    try
+                    {
+                        File.Delete(pmtxFile);
+                    }
+                    catch { }
+                    pmtxFile = null;
+                }
             }
             catch { }
             finally

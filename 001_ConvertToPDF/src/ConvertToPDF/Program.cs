@@ -81,7 +81,13 @@ namespace ConvertToPDF
 
             if (mergedFile != null && results.Count > 0)
             {
-                Console.WriteLine("Merge project: " + new PrepareZipForMerge(bookmarks).CreatePmtxFromFiles(mergedFile));
+                string pmtx = new PrepareZipForMerge(bookmarks).CreatePmtxFromFiles(mergedFile);
+                if (pmtx != null) Console.WriteLine("Merge project: " + pmtx);
+                else
+                {
+                    Console.Error.WriteLine("The merge project could not be saved.");
+                    errors++;
+                }
             }
             if (email && results.Count > 0)
             {

@@ -71,7 +71,9 @@ namespace PDFMerge
 					tempFolder = System.IO.Path.GetTempPath();
 				}
 				// Trailing backslashes are trimmed so exactly one separator precedes the GUID. The
-				// GUID keeps separate loads from sharing a folder.
+				// GUID keeps separate loads from sharing a folder; the folder of an earlier load is
+				// removed first.
+				Dispose();
 				expandFolder = tempFolder.TrimEnd("\\".ToCharArray()) + "\\" + Guid.NewGuid().ToString();
 				if (expandFolder != null && expandFolder.Length > 0)
 				{
@@ -245,7 +247,8 @@ namespace PDFMerge
 
 			foreach (XmlNode xn in xe.ChildNodes)
 			{
-				ChangeDir(xn as XmlElement, baseFolder);
+				if (xn is XmlElement)
+					ChangeDir((XmlElement)xn, baseFolder);
 			}
 		}
 
@@ -318,7 +321,8 @@ namespace PDFMerge
 
 			foreach (XmlNode xn in xe.ChildNodes)
 			{
-				AddFiles(xn as XmlElement, files);
+				if (xn is XmlElement)
+					AddFiles((XmlElement)xn, files);
 			}
 		}
 
@@ -329,9 +333,11 @@ namespace PDFMerge
 		/// </summary>
 		public static void ReplaceVars(XmlElement e, Dictionary<string, string> vars)
 		{
+			// Comments and text between the elements have no attributes to fill.
 			foreach (var ce in e.ChildNodes)
 			{
-				ReplaceVars((XmlElement)ce, vars);
+				if (ce is XmlElement)
+					ReplaceVars((XmlElement)ce, vars);
 			}
 
 			foreach (XmlAttribute attr in e.Attributes)
@@ -436,7 +442,8 @@ namespace PDFMerge
 				// overlay use "file" and are handled above.
 				foreach (XmlNode xn in xd.DocumentElement.ChildNodes)
 				{
-					AddFiles(xn as XmlElement, files);
+					if (xn is XmlElement)
+						AddFiles((XmlElement)xn, files);
 				}
 
 				XmlElement xcp = xd.DocumentElement["CoverPage"];
@@ -528,11 +535,11 @@ namespace PDFMerge
 
 		/// <summary>
 		/// Deletes only top-level files, then the now-empty folder, and ignores failures. It does
-		/// nothing unless LoadPmtX ran.
+		/// nothing unless LoadPmtX created the folder and it is still there.
 		/// </summary>
 		public void Dispose()
 		{
-			if (expandFolder.Length > 0)
+			if (expandFolder.Length > 0 && Directory.Exists(expandFolder))
 			{
 				foreach (string fn in Directory.GetFiles(expandFolder))
 				{

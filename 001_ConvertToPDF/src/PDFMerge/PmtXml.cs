@@ -11,8 +11,8 @@ namespace PDFMerge
     public class PmtXml
     {
         /// <summary>
-        /// The root carries the result bookmark name. It gets a FileName only when xmlPath is
-        /// non-empty.
+        /// The root carries the result bookmark name. It gets a FileName, and the document is saved
+        /// to xmlPath, only when xmlPath is non-empty.
         /// </summary>
         public static XmlDocument SaveXml(string xmlPath, Bookmark rootBookmark, string resultPdfPath, string resultRootBookmarkName)
         {
@@ -46,7 +46,8 @@ namespace PDFMerge
             xD.AppendChild(e);
 
             FillElement(rootBookmark, e);
-            xD.Save(xmlPath);
+            if (xmlPath.Length > 0)
+                xD.Save(xmlPath);
             return xD;
         }
 
