@@ -1032,7 +1032,9 @@ namespace FCproExplorerExtension
             // Adds the profile description to the tray tooltip. For example, with description
             // "Scans" the text becomes "FCPro Explorer Extension | " plus the localized profile
             // word plus " Scans".
-            notifyIconFCProExtension.Text = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+            string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+            // The tray text holds at most 63 characters.
+            notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
             Application.DoEvents();
             if (profilesToolStripMenuItem.DropDownItems != null && profilesToolStripMenuItem.DropDownItems.Count > 0)
             {
@@ -1300,7 +1302,9 @@ namespace FCproExplorerExtension
                         }
                     }
                 }
-                notifyIconFCProExtension.Text = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+                string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+                // The tray text holds at most 63 characters.
+                notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
                 Application.DoEvents();
             }
             // Updated on every call, including during startup, so the next change knows which
@@ -1612,7 +1616,9 @@ namespace FCproExplorerExtension
                 SetConfigSettings();
                 processingSettings.SaveSettings();
                 DialogResult = DialogResult.OK;
-                notifyIconFCProExtension.Text = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+                string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+                // The tray text holds at most 63 characters.
+                notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
                 Application.DoEvents();
                 if (profilesToolStripMenuItem.DropDownItems != null && profilesToolStripMenuItem.DropDownItems.Count > 0)
                 {

@@ -28,7 +28,8 @@ namespace FCproExplorerExtension
         private void textBoxName_TextChanged(object sender, EventArgs e)
         {
             string newText = this.textBoxName.Text.Trim();
-            if (newText.Length == 0)
+            // Pasted text is not checked by KeyPress, so invalid file name characters are checked here.
+            if (newText.Length == 0 || newText.IndexOfAny("\\/:*?\"<>|".ToCharArray()) >= 0)
             {
                 this.buttonOk.Enabled = false;
             }
@@ -44,7 +45,7 @@ namespace FCproExplorerExtension
                     }
                 }
 
-                this.buttonOk.Enabled = true;
+                this.buttonOk.Enabled = newText != Resources.none;
             }
         }
 

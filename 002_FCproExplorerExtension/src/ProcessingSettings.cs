@@ -452,7 +452,10 @@ namespace FCproExplorerExtension
                     SaveLogin(configSettings);
                     xd.Save(xmlLogin);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Utils.DisplayError("", ex);
+                }
             }
         }
 
@@ -535,7 +538,10 @@ namespace FCproExplorerExtension
                 SaveSettingsToXml(xd, configSettings);
                 xd.Save(xmlConfigSettings);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Utils.DisplayError("", ex);
+            }
         }
 
         /// <summary>
@@ -689,7 +695,7 @@ namespace FCproExplorerExtension
                     Client.Endpoint.Address = new System.ServiceModel.EndpointAddress(url);
 
                     // Set Timeout time to connect to FCPro Service
-                    TimeSpan time = new TimeSpan(timeout / 60, timeout % 60, (timeout / 60) % 60);
+                    TimeSpan time = new TimeSpan(timeout / 60, timeout % 60, 0);
                     Client.Endpoint.Binding.SendTimeout = time;
                     Client.Endpoint.Binding.ReceiveTimeout = time;                  
                     
@@ -777,7 +783,6 @@ namespace FCproExplorerExtension
             {                
             }
 
-            maskTestConnect = true;
             if (Client != null)
             {
                 IsConnected = true;
@@ -786,15 +791,19 @@ namespace FCproExplorerExtension
             else
             {
                 IsConnected = false;
+                // Only the first call retries, and only when a connection was tried; the calls it
+                // makes do not start loops of their own.
                 if (!maskTestConnect)
                 {
-                    while (countReconnect < this.reconnectTimes + 1 && !IsConnected)
+                    maskTestConnect = true;
+                    while (countReconnect < this.reconnectTimes + 1 && !IsConnected && !string.IsNullOrEmpty(username) && !String.IsNullOrEmpty(this.password) && !String.IsNullOrEmpty(url))
                     {
                         ConnectClient();
                     }
+                    maskTestConnect = false;
+                    countReconnect = 0;
                 }
             }
-            maskTestConnect = false;
 
             return IsConnected;
         }

@@ -1,4 +1,7 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using FCproExplorerExtension;
 using Xunit;
 
@@ -33,6 +36,27 @@ namespace FCpro.Tests
 
             Assert.False(settings.ConnectClient());
             Assert.Null(settings.Client);
+        }
+
+        [Fact]
+        public void FailedConnection_IsTriedAgainReconnectTimes()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int attempts = 0;
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    using (TcpClient client = listener.AcceptTcpClient()) Interlocked.Increment(ref attempts);
+                }
+            }) { IsBackground = true }.Start();
+            ProcessingSettings settings = new ProcessingSettings("ConnectionTest");
+            settings.URL = "https://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/FileConverterProService2.svc";
+            settings.ReconnectTimes = 2;
+
+            Assert.False(settings.ConnectClient());
+            Assert.Equal(3, attempts);
         }
     }
 }

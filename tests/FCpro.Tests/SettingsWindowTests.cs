@@ -196,19 +196,23 @@ namespace FCpro.Tests
 
                 window.URL = url;
                 window.Priority = 7;
+                window.DescriptionProfile = new string('d', 60);
                 Click(window, "btnOk");
                 Assert.False(window.Visible);
+                Assert.Equal(63, Ui.Field<NotifyIcon>(window, "notifyIconFCProExtension").Text.Length);
                 Assert.Equal(7, new ProcessingSettings(window.SelectedSettingsProfile).Priority);
             });
         }
 
         [Fact]
-        public void Cancel_Hides()
+        public void Cancel_Hides_TrayOpensAgain()
         {
             WithWindow(Names(), window =>
             {
                 Click(window, "btnCancel");
                 Assert.False(window.Visible);
+                Click(window, "openConfigUIToolStripMenuItem");
+                Assert.True(window.Visible);
             });
         }
 
