@@ -224,6 +224,8 @@ namespace PDFMerge
 
 		private void ChangeDir(XmlElement xe, string baseFolder)
 		{
+			// Comments and text between the elements come in as null.
+			if (xe == null) return;
 			// The document element's parent is the XmlDocument, which has no parent, so only the
 			// root element is excluded here.
 			if (xe.ParentNode != null
@@ -247,8 +249,7 @@ namespace PDFMerge
 
 			foreach (XmlNode xn in xe.ChildNodes)
 			{
-				if (xn is XmlElement)
-					ChangeDir((XmlElement)xn, baseFolder);
+				ChangeDir(xn as XmlElement, baseFolder);
 			}
 		}
 
@@ -300,6 +301,8 @@ namespace PDFMerge
 		}
 		private void AddFiles(XmlElement xe, Dictionary<string, string> files)
 		{
+			// Comments and text between the elements come in as null.
+			if (xe == null) return;
 			if (xe.HasAttribute("FileName"))
 			{
 				string fileName = xe.Attributes["FileName"].Value;
@@ -321,8 +324,7 @@ namespace PDFMerge
 
 			foreach (XmlNode xn in xe.ChildNodes)
 			{
-				if (xn is XmlElement)
-					AddFiles((XmlElement)xn, files);
+				AddFiles(xn as XmlElement, files);
 			}
 		}
 
@@ -442,8 +444,7 @@ namespace PDFMerge
 				// overlay use "file" and are handled above.
 				foreach (XmlNode xn in xd.DocumentElement.ChildNodes)
 				{
-					if (xn is XmlElement)
-						AddFiles((XmlElement)xn, files);
+					AddFiles(xn as XmlElement, files);
 				}
 
 				XmlElement xcp = xd.DocumentElement["CoverPage"];
