@@ -414,6 +414,9 @@ namespace FCproExplorerExtension
             catch { }
 
             InitializeComponent();
+            // Mono sizes a ToolStripTextBox to its text, so the description box would get no width
+            // when empty and move into the overflow when long; both keep the 150 pixels of its layout.
+            tsTxtDescription.TextBox.MinimumSize = tsTxtDescription.TextBox.MaximumSize = new System.Drawing.Size(150, 0);
             fcProLogin.cmbFCProProfile.MouseHover += new EventHandler(cmbFCProProfile_MouseHover);
             Utils.AppTitle = "FCPro Explorer Extension";
             FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
