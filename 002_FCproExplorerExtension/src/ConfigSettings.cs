@@ -937,6 +937,17 @@ namespace FCproExplorerExtension
             catch { }
         }
 
+        /// <summary>
+        /// Adds the profile description to the tray tooltip, cut to the 63 characters the tray
+        /// holds. For example, with description "Scans" the text becomes
+        /// "FCPro Explorer Extension | " plus the localized profile word plus " Scans".
+        /// </summary>
+        private void SetTrayText()
+        {
+            string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
+            notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
+        }
+
         #endregion
 
         #region events
@@ -1032,12 +1043,7 @@ namespace FCproExplorerExtension
             catch { }
             SetConfigSettings();
             processingSettings.SaveSettings();
-            // Adds the profile description to the tray tooltip. For example, with description
-            // "Scans" the text becomes "FCPro Explorer Extension | " plus the localized profile
-            // word plus " Scans".
-            string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
-            // The tray text holds at most 63 characters.
-            notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
+            SetTrayText();
             Application.DoEvents();
             if (profilesToolStripMenuItem.DropDownItems != null && profilesToolStripMenuItem.DropDownItems.Count > 0)
             {
@@ -1305,9 +1311,7 @@ namespace FCproExplorerExtension
                         }
                     }
                 }
-                string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
-                // The tray text holds at most 63 characters.
-                notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
+                SetTrayText();
                 Application.DoEvents();
             }
             // Updated on every call, including during startup, so the next change knows which
@@ -1619,9 +1623,7 @@ namespace FCproExplorerExtension
                 SetConfigSettings();
                 processingSettings.SaveSettings();
                 DialogResult = DialogResult.OK;
-                string trayText = "FCPro Explorer Extension" + (!String.IsNullOrEmpty(processingSettings.DescriptionProfile) ? " | " + Resources.profil + " " + processingSettings.DescriptionProfile : "");
-                // The tray text holds at most 63 characters.
-                notifyIconFCProExtension.Text = trayText.Length > 63 ? trayText.Substring(0, 63) : trayText;
+                SetTrayText();
                 Application.DoEvents();
                 if (profilesToolStripMenuItem.DropDownItems != null && profilesToolStripMenuItem.DropDownItems.Count > 0)
                 {
