@@ -7,6 +7,10 @@ namespace FCproExplorerExtension
     public partial class Name : Form
     {
         string[] existing;
+        /// <summary>
+        /// Characters that are invalid in file names; typed ones are refused, pasted ones disable OK.
+        /// </summary>
+        const string invalidFileNameChars = "\\/:*?\"<>|";
 
         /// <summary>
         /// Instantiates a new NameBox object.
@@ -29,7 +33,7 @@ namespace FCproExplorerExtension
         {
             string newText = this.textBoxName.Text.Trim();
             // Pasted text is not checked by KeyPress, so invalid file name characters are checked here.
-            if (newText.Length == 0 || newText.IndexOfAny("\\/:*?\"<>|".ToCharArray()) >= 0)
+            if (newText.Length == 0 || newText.IndexOfAny(invalidFileNameChars.ToCharArray()) >= 0)
             {
                 this.buttonOk.Enabled = false;
             }
@@ -55,7 +59,7 @@ namespace FCproExplorerExtension
         private void textBoxName_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Check for invalid filename characters.
-            string inv = "\\/:*?\"<>|";
+            string inv = invalidFileNameChars;
             if (inv.IndexOf(e.KeyChar) >= 0) e.Handled = true;
         }
 
