@@ -470,10 +470,10 @@ namespace FCproExplorerExtension
             allowSavePosition = false;
             if (!WindowsPosition.LoadPosition(registryKey, valueNameRegistry, this, normal))
             {
-                int screenHeight = Screen.PrimaryScreen.WorkingArea.Width;
-                int screenWidth = Screen.PrimaryScreen.WorkingArea.Height;
-                int x = (screenHeight - 750) / 2;
-                int y = (screenWidth - 385) / 2;
+                int screenWidth = Screen.PrimaryScreen.WorkingArea.Width;
+                int screenHeight = Screen.PrimaryScreen.WorkingArea.Height;
+                int x = (screenWidth - 750) / 2;
+                int y = (screenHeight - 385) / 2;
                 if (x < 0) x = 0;
                 if (y < 0) y = 0;
                 Location = new System.Drawing.Point(x, y);
@@ -564,13 +564,13 @@ namespace FCproExplorerExtension
                 processingSettings.Timeout = Timeout;
                 processingSettings.ReconnectTimes = ReconnectTimes;
                 processingSettings.UseSourceFolder = UseSourceFolder;
-                processingSettings.ProcessedFolder = (!String.IsNullOrEmpty(ProcessedFolder) ? ProcessedFolder.ToString() : processedDefaultFolder);
+                processingSettings.ProcessedFolder = (!String.IsNullOrEmpty(ProcessedFolder) ? ProcessedFolder : processedDefaultFolder);
                 processingSettings.ProcessingProgressbar = ProcessingProgressbar;
                 processingSettings.CloseStatus = CloseStatus;
                 processingSettings.CreateLog = CreateLog;
-                processingSettings.DestinationLogFolder = (!String.IsNullOrEmpty(DestinationLogFolder) ? DestinationLogFolder.ToString() : logDefaultFolder);
+                processingSettings.DestinationLogFolder = (!String.IsNullOrEmpty(DestinationLogFolder) ? DestinationLogFolder : logDefaultFolder);
                 processingSettings.DestinationLogFilename = (!String.IsNullOrEmpty(DestinationLogFilename) ?
-                    DestinationLogFilename.ToString() : "log.txt");
+                    DestinationLogFilename : "log.txt");
                 processingSettings.DescriptionProfile = DescriptionProfile;
             }
             catch { }
@@ -737,10 +737,9 @@ namespace FCproExplorerExtension
         /// </summary>
         private void InitializeLogin()
         {
-            string tmp;
-            processingSettings.URL = URL = tmp = "";
-            processingSettings.Username = Username = tmp;
-            processingSettings.Password = Password = tmp;
+            processingSettings.URL = URL = "";
+            processingSettings.Username = Username = "";
+            processingSettings.Password = Password = "";
             fcProLogin.cmbFCProProfile.Enabled = false;
             fcProLogin.cmbFCProProfile.Items.Clear();
         }

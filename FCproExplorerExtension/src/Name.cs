@@ -59,8 +59,7 @@ namespace FCproExplorerExtension
         private void textBoxName_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Check for invalid filename characters.
-            string inv = invalidFileNameChars;
-            if (inv.IndexOf(e.KeyChar) >= 0) e.Handled = true;
+            if (invalidFileNameChars.IndexOf(e.KeyChar) >= 0) e.Handled = true;
         }
 
         /// <summary>

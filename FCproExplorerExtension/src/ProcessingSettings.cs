@@ -567,7 +567,7 @@ namespace FCproExplorerExtension
 
                 if (configSettings.HasAttribute("ReconnectTimes")) reconnectTimes = Int32.Parse(configSettings.Attributes["ReconnectTimes"].Value);
 
-                if (configSettings.HasAttribute("UseSourceFolder")) useSourceFolder = bool.Parse(configSettings.Attributes["UseSourceFolder"].Value.ToString());
+                if (configSettings.HasAttribute("UseSourceFolder")) useSourceFolder = bool.Parse(configSettings.Attributes["UseSourceFolder"].Value);
 
                 if (configSettings.HasAttribute("ProcessedFolder"))
                 {
@@ -575,13 +575,13 @@ namespace FCproExplorerExtension
                     if (String.IsNullOrEmpty(processedFolder)) processedFolder = processedDefaultFolder;
                 }
 
-                if (configSettings.HasAttribute("ProcessingProgressbar")) processingProgressbar = bool.Parse(configSettings.Attributes["ProcessingProgressbar"].Value.ToString());
+                if (configSettings.HasAttribute("ProcessingProgressbar")) processingProgressbar = bool.Parse(configSettings.Attributes["ProcessingProgressbar"].Value);
 
-                if (configSettings.HasAttribute("CloseStatus")) closeStatus = bool.Parse(configSettings.Attributes["CloseStatus"].Value.ToString());
+                if (configSettings.HasAttribute("CloseStatus")) closeStatus = bool.Parse(configSettings.Attributes["CloseStatus"].Value);
 
                 if (configSettings.HasAttribute("CreateLog"))
                 {
-                    createLog = bool.Parse(configSettings.Attributes["CreateLog"].Value.ToString());
+                    createLog = bool.Parse(configSettings.Attributes["CreateLog"].Value);
                 }
 
                 if (configSettings.HasAttribute("DestinationLogFolder"))
@@ -640,7 +640,7 @@ namespace FCproExplorerExtension
                 configSettings.Attributes.Append(xa);
 
                 xa = xd.CreateAttribute("ProcessedFolder");
-                xa.Value = processedFolder.ToString();
+                xa.Value = processedFolder;
                 configSettings.Attributes.Append(xa);
 
                 xa = xd.CreateAttribute("ProcessingProgressbar");
@@ -656,15 +656,15 @@ namespace FCproExplorerExtension
                 configSettings.Attributes.Append(xa);
 
                 xa = xd.CreateAttribute("DestinationLogFolder");
-                xa.Value = destinationLogFolder.ToString();
+                xa.Value = destinationLogFolder;
                 configSettings.Attributes.Append(xa);
 
                 xa = xd.CreateAttribute("DestinationLogFilename");
-                xa.Value = destinationLogFilename.ToString();
+                xa.Value = destinationLogFilename;
                 configSettings.Attributes.Append(xa);
 
                 xa = xd.CreateAttribute("DescriptionProfile");
-                xa.Value = descriptionProfile.ToString();
+                xa.Value = descriptionProfile;
                 configSettings.Attributes.Append(xa);
             }
             catch { }
@@ -685,9 +685,7 @@ namespace FCproExplorerExtension
             {
                 if (Client == null)
                 {
-                    // Calculate if secure connection
                     string bindingType = "basicHttpBindingSSL_IFileConverterProService2";
-                    bool isSecureConnection = true;
 
                     Client = new ServiceReference1.FileConverterProService2Client(bindingType);
 
@@ -699,12 +697,9 @@ namespace FCproExplorerExtension
                     Client.Endpoint.Binding.SendTimeout = time;
                     Client.Endpoint.Binding.ReceiveTimeout = time;                  
                     
-                    // If connection is secure, login to server
-                    if (isSecureConnection)
-                    {
-                        Client.ClientCredentials.UserName.UserName = userName;
-                        Client.ClientCredentials.UserName.Password = password;
-                    }                    
+                    // Login to server
+                    Client.ClientCredentials.UserName.UserName = userName;
+                    Client.ClientCredentials.UserName.Password = password;
                 }
 
                 Client.GetServerVersion();

@@ -44,12 +44,12 @@ namespace FCproExplorerExtension
         /// </summary>
         public static string Crypt(string text, string key)
         {
-            string cad = "";
-            int pos = key.Length;
+            string crypted = "";
+            int keyLength = key.Length;
 
-            for (int i = 0; i < text.Length; i++) cad += ((char)(text[i] ^ key[i % pos])).ToString();
+            for (int i = 0; i < text.Length; i++) crypted += (char)(text[i] ^ key[i % keyLength]);
 
-            return cad;
+            return crypted;
         }
 
         /// <summary>
@@ -98,8 +98,7 @@ namespace FCproExplorerExtension
                     int error = WNetGetConnection(originalPath.Substring(0, 2), sb, ref size);
                     if (error == 0)
                     {
-                        DirectoryInfo dInfo = new DirectoryInfo(originalPath);
-                        string unc = sb.ToString().TrimEnd(new char[] { });
+                        string unc = sb.ToString().TrimEnd();
                         string pathSuffix = Path.GetFullPath(originalPath).Substring(Path.GetPathRoot(originalPath).Length);
 
                         return Path.Combine(unc, pathSuffix);
