@@ -259,11 +259,10 @@ namespace ConvertToPDF
                                 }
                             case JobStatus.converted: // conversion finished, downloading result
                                 {
-                                    DownloadResult dResult = new DownloadResult();
                                     // The job downloads the result itself and gives back its log
                                     // lines; an empty ResultPdf path is the only failure signal
                                     // checked here.
-                                    dResult = job.DownloadFileJob();
+                                    DownloadResult dResult = job.DownloadFileJob();
                                     if (dResult.LogMessages.Count > 0)
                                         foreach (MessageLog ml in dResult.LogMessages)
                                             lock (logMessages)
@@ -353,7 +352,7 @@ namespace ConvertToPDF
             try
             {
                 // Check whether there is an Outlook process running.
-                if (Process.GetProcessesByName("OUTLOOK").Count() > 0)
+                if (Process.GetProcessesByName("OUTLOOK").Length > 0)
                 {
                     // If so, use the GetActiveObject method to obtain the process and cast it to an Application object.
                     application = Marshal.GetActiveObject("Outlook.Application") as Microsoft.Office.Interop.Outlook.Application;
@@ -466,9 +465,9 @@ namespace ConvertToPDF
 
             // GetTempFileName creates a file. Its name is used as the base for the PMT and PMTX
             // paths, and the file is deleted in the finally block.
-            string buf = Path.GetTempFileName();
-            string pmtFile = Path.ChangeExtension(buf, "PMT");
-            string pmtxFile = Path.ChangeExtension(buf, "PMTX");
+            string tempFile = Path.GetTempFileName();
+            string pmtFile = Path.ChangeExtension(tempFile, "PMT");
+            string pmtxFile = Path.ChangeExtension(tempFile, "PMTX");
             string outputPdfBookMarkName = "ROOT";
             bookMarkTree = new Bookmark("ROOT", "", new List<Bookmark>());
             Bookmark mergedFile = new Bookmark(Path.GetFileNameWithoutExtension(pdfMergedFile), "", new List<Bookmark>());
@@ -509,10 +508,10 @@ namespace ConvertToPDF
             catch { }
             finally
             {
-                if (File.Exists(buf))
+                if (File.Exists(tempFile))
                     try
                     {
-                        File.Delete(buf);
+                        File.Delete(tempFile);
                     }
                     catch { }
                 // The intermediate PMT file is removed, and only the PMTX file stays for the

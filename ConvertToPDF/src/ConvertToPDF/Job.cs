@@ -58,7 +58,7 @@ namespace ConvertToPDF
                 {
                     File.Copy(file, fileTemp);
 
-                    if (merge == true)
+                    if (merge)
                     {
                         try {
 
@@ -74,7 +74,7 @@ namespace ConvertToPDF
                     FilePath = fileTemp;
 
                     // Emailed results go next to the temp copy, so they share its folder.
-                    if (email == true)
+                    if (email)
                         ResultPdf = Path.ChangeExtension(FilePath, ".pdf");
                     else
                         ResultPdf = result;
@@ -163,12 +163,9 @@ namespace ConvertToPDF
                         }
                         // An existing file is not overwritten: a unique name is chosen, and
                         // ResultPdf is updated so callers see the real path.
-                        string originalResultPdf = this.ResultPdf; 
                         if (System.IO.File.Exists(this.ResultPdf))
                         {
-                            string confName = FCproExplorerExtension.Utils.GetUniqueFilename(this.ResultPdf, System.IO.Path.GetDirectoryName(this.ResultPdf));
-                            originalResultPdf = confName;
-                            this.ResultPdf = confName;
+                            this.ResultPdf = FCproExplorerExtension.Utils.GetUniqueFilename(this.ResultPdf, System.IO.Path.GetDirectoryName(this.ResultPdf));
                         }
                         
                         System.IO.File.WriteAllBytes(this.ResultPdf, execRes);
@@ -229,7 +226,7 @@ namespace ConvertToPDF
                 if (!this.EmailResult)
                 {
                     var directoryName = Path.GetDirectoryName(this.FilePath);
-                    if (System.IO.Directory.Exists(Path.GetDirectoryName(this.FilePath)))
+                    if (System.IO.Directory.Exists(directoryName))
                     {
                         try
                         {
