@@ -161,12 +161,7 @@ namespace ConvertToPDF
                                     // call.
                                     if (exc.Length > 0)
                                     {
-                                        Interlocked.Increment(ref errors);
-                                        OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
-                                        lock (logMessages)
-                                            logMessages.Add(job.ProcessError(exc));
-                                        job.Status = JobStatus.error;
-                                        job.IsProcessing = false;
+                                        FailJob(job, exc);
                                         continue;
                                     }
                                     job.LastStatusCheck = DateTime.Now;
@@ -235,12 +230,7 @@ namespace ConvertToPDF
                                         // ends as an error.
                                         if (exc.Length > 0)
                                         {
-                                            Interlocked.Increment(ref errors);
-                                            OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
-                                            lock (logMessages)
-                                                logMessages.Add(job.ProcessError(exc));
-                                            job.Status = JobStatus.error;
-                                            job.IsProcessing = false;
+                                            FailJob(job, exc);
                                             continue;
                                         }
                                         if (status == 4)
@@ -300,19 +290,24 @@ namespace ConvertToPDF
             catch (Exception ex)
             {
                 if (job != null)
-                {
-                    Interlocked.Increment(ref errors);
-                    OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
-                    lock (logMessages)
-                        logMessages.Add(job.ProcessError(ex.Message));
-                    job.Status = JobStatus.error;
-                    job.IsProcessing = false;
-                }
+                    FailJob(job, ex.Message);
             }
             lock (threads)
                 threads.Remove(Thread.CurrentThread);
             Interlocked.Decrement(ref processingCount);
         }     
+        /// <summary>
+        /// Counts the job as failed, reports and logs the error, and takes the job out of processing.
+        /// </summary>
+        private void FailJob(Job job, string error)
+        {
+            Interlocked.Increment(ref errors);
+            OnUpdateStatusEvent(new JobEventArgs() { GuidId = job.InternalGuid, OriginalPath = job.OriginalPath, ResultPdf = job.ResultPdf, Status = JobStatus.error, JobsErrors = errors, JobsProcessed = processed });
+            lock (logMessages)
+                logMessages.Add(job.ProcessError(error));
+            job.Status = JobStatus.error;
+            job.IsProcessing = false;
+        }
         #endregion
         #region log
         /// <summary>
