@@ -125,6 +125,8 @@ namespace FCpro.Tests
             listener.Start();
             new Thread(() => AnswerStatusCalls(listener)) { IsBackground = true }.Start();
             settings.Client = new FileConverterProService2Client(new BasicHttpBinding(), new EndpointAddress("http://localhost:" + port + "/"));
+            // Opened before the workers share it, as the program's first call (GetServerVersion) does.
+            settings.Client.Open();
             List<Job> jobs = new List<Job>();
             foreach (string id in new[] { "ended", "unknown" })
             {
