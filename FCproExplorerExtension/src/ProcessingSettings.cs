@@ -260,6 +260,17 @@ namespace FCproExplorerExtension
             }
         }
 
+        /// <summary>
+        /// TRUE when a user name, a password and a server URL are set, so a connection can be tried.
+        /// </summary>
+        private bool LoginSet
+        {
+            get
+            {
+                return !string.IsNullOrEmpty(username) && !String.IsNullOrEmpty(this.password) && !String.IsNullOrEmpty(url);
+            }
+        }
+
         #endregion
 
         #region Variables
@@ -734,7 +745,7 @@ namespace FCproExplorerExtension
             }
 
             // FCPro settings
-            if (!string.IsNullOrEmpty(username) && !String.IsNullOrEmpty(this.password) && !String.IsNullOrEmpty(url))
+            if (LoginSet)
             {
                 try
                 {
@@ -791,7 +802,7 @@ namespace FCproExplorerExtension
                 if (!maskTestConnect)
                 {
                     maskTestConnect = true;
-                    while (countReconnect < this.reconnectTimes + 1 && !IsConnected && !string.IsNullOrEmpty(username) && !String.IsNullOrEmpty(this.password) && !String.IsNullOrEmpty(url))
+                    while (countReconnect < this.reconnectTimes + 1 && !IsConnected && LoginSet)
                     {
                         ConnectClient();
                     }
